@@ -1,0 +1,146 @@
+using UnityEngine;
+using System.Collections;
+
+public class StoreScript : MonoBehaviour
+{
+    Hashtable table;
+    bool showUnlockAllButton;
+    private bool enableGUI = true;
+
+
+    public event System.Action<string> SuccessfullPurchase_Event;
+    private void OnEnable()
+    {
+        //we need to create our object
+        GoogleIAB.init(AdNetworkID_Android.INAPP_ID);
+
+        // Listen for all events (consumables only)
+        GoogleIABManager.billingSupportedEvent += billingSupportedEvent;
+        GoogleIABManager.billingNotSupportedEvent += billingNotSupportedEvent;
+        GoogleIABManager.queryInventorySucceededEvent += queryInventorySucceededEvent;
+        GoogleIABManager.queryInventoryFailedEvent += queryInventoryFailedEvent;
+        GoogleIABManager.purchaseCompleteAwaitingVerificationEvent += purchaseCompleteAwaitingVerificationEvent;
+        GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
+        GoogleIABManager.purchaseFailedEvent += purchaseFailedEvent;
+        GoogleIABManager.consumePurchaseSucceededEvent += consumePurchaseSucceededEvent;
+        GoogleIABManager.consumePurchaseFailedEvent += consumePurchaseFailedEvent;
+    }
+    // Use this for initialization
+    void Start()
+    {
+        table = new Hashtable();
+        table.Add("unlock_all", -1);
+    }
+    private void OnDisable()
+    {
+        // Remove all event handlers
+        GoogleIABManager.billingSupportedEvent -= billingSupportedEvent;
+        GoogleIABManager.billingNotSupportedEvent -= billingNotSupportedEvent;
+        GoogleIABManager.queryInventorySucceededEvent -= queryInventorySucceededEvent;
+        GoogleIABManager.queryInventoryFailedEvent -= queryInventoryFailedEvent;
+        GoogleIABManager.purchaseCompleteAwaitingVerificationEvent -= purchaseCompleteAwaitingVerificationEvent;
+        GoogleIABManager.purchaseSucceededEvent -= purchaseSucceededEvent;
+        GoogleIABManager.purchaseFailedEvent -= purchaseFailedEvent;
+        GoogleIABManager.consumePurchaseSucceededEvent -= consumePurchaseSucceededEvent;
+        GoogleIABManager.consumePurchaseFailedEvent -= consumePurchaseFailedEvent;
+
+    }
+    void billingSupportedEvent()
+    {
+        Debug.Log(" *** billingSupportedEvent");
+    }
+    void billingNotSupportedEvent(string error)
+    {
+        Debug.Log(" *** billingNotSupportedEvent  " + error);
+    }
+    void queryInventorySucceededEvent(System.Collections.Generic.List<GooglePurchase> purchases, System.Collections.Generic.List<GoogleSkuInfo> skus)
+    {
+        Debug.Log(string.Format("  ***  queryInventorySucceededEvent. total purchases: {0}, total skus: {1}", purchases.Count, skus.Count));
+        Prime31.Utils.logObject(purchases);
+        Prime31.Utils.logObject(skus);
+
+        for (int i = 0; i < purchases.Count; i++)
+        {
+            if (table.Contains(purchases[i].productId))
+            {
+                if (purchases[i].productId == AdNetworkID_Android.AD_FREE_INAPP_ID)
+                {
+                    if (SuccessfullPurchase_Event != null)
+                        SuccessfullPurchase_Event(purchases[i].productId);
+                }
+
+
+            }
+        }
+
+
+    }
+    void queryInventoryFailedEvent(string error)
+    {
+        Debug.Log(" *** queryInventoryFailedEvent  " + error);
+    }
+    void purchaseCompleteAwaitingVerificationEvent(string purchaseData, string signature)
+    {
+        Debug.Log(" *** purchaseCompleteAwaitingVerificationEvent. purchaseData  " + purchaseData + ", signature  " + signature);
+    }
+    void purchaseSucceededEvent(GooglePurchase purchase)
+    {
+        Debug.Log(" ***---- purchaseSucceededEvent  " + purchase);
+
+        if (purchase.productId.Trim() == AdNetworkID_Android.AD_FREE_INAPP_ID)
+        {
+            if (SuccessfullPurchase_Event != null)
+                SuccessfullPurchase_Event(purchase.productId);
+        }
+
+
+    }
+    void purchaseFailedEvent(string error)
+    {
+        Debug.Log(" *** purchaseFailedEvent  " + error);
+    }
+    void consumePurchaseSucceededEvent(GooglePurchase purchase)
+    {
+        Debug.Log(" ***----- consumePurchaseSucceededEvent  " + purchase);
+    }
+    void consumePurchaseFailedEvent(string error)
+    {
+        Debug.Log(" *** consumePurchaseFailedEvent  " + error);
+    }
+
+    public void PurchaseProduct(string sku)
+    {
+        GoogleIAB.purchaseProduct(sku);
+
+    }
+    public void RestoreProduct()
+    {
+
+    }
+ 
+    void MarkAppAdFree()
+    {
+
+    }
+
+    void UnlockAll()
+    {
+        //unlock all the weapons
+        for (int i = 1; i <= 4; i++)
+        {
+            PlayerPrefs.SetInt("weapon" + i, 1);
+        }
+        PlayerPrefs.SetInt("unlock_all", 1);
+
+        PlayerPrefs.Save();
+
+    }
+
+    public bool isInternetConnected()
+    {
+        if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork || Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
+            return true;
+        else
+            return false;
+    }
+}
