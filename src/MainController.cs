@@ -33,6 +33,7 @@ public class MainController : MonoBehaviour
             if (obj == AdNetworkID_Android.AD_FREE_INAPP_ID)
             {
                 PlayerPrefs.SetInt(Constants.PLAYER_AD_FREE, 1);
+                ApplicationCommon.ad_free = 1;
                 AdMob.StopAdMob();
                 btnAdfree.interactable = false;
             }

@@ -1,0 +1,10 @@
+public enum MAKEUP_ITEMS
+{
+    DRESS,
+    BAG,
+    HAIR,
+    SHOES,
+    NECKLACE,
+    BRACELETE,
+    CROWN
+}
