@@ -51,12 +51,12 @@ public static class Host
             Sprite sprite = o.GetComponent<SpriteRenderer>()?.sprite ?? o.GetComponent<Image>()?.sprite;
             if (sprite != null)
                 line += " sprite " + sprite.name;
-            if (o.GetComponent<Button>() != null)
-                line += " interactable " + o.GetComponent<Button>().interactable;
-            if (o.GetComponent<Scrollbar>() != null)
-                line += " value " + o.GetComponent<Scrollbar>().value;
-            if (o.GetComponent<Camera>() != null)
-                line += " size " + o.GetComponent<Camera>().orthographicSize;
+            if (o.GetComponent<Button>() is Button button)
+                line += " interactable " + button.interactable;
+            if (o.GetComponent<Scrollbar>() is Scrollbar scrollbar)
+                line += " value " + scrollbar.value;
+            if (o.GetComponent<Camera>() is Camera camera)
+                line += " size " + camera.orthographicSize;
             Console.WriteLine(line);
         }
     }
@@ -83,11 +83,15 @@ public static class Host
     static void SoundController()
     {
         SoundManager sound = Make("SoundController", null, typeof(SoundManager)).GetComponent<SoundManager>();
-        sound.BackgroundMusic = Make("BackgroundMusic", sound.gameObject, typeof(AudioSource)).GetComponent<AudioSource>();
+        AudioSource Source(string name)
+        {
+            return Make(name, sound.gameObject, typeof(AudioSource)).GetComponent<AudioSource>();
+        }
+        sound.BackgroundMusic = Source("BackgroundMusic");
         sound.BackgroundMusic.loop = true;
-        sound.ClickSounds = Make("ClickSounds", sound.gameObject, typeof(AudioSource)).GetComponent<AudioSource>();
-        sound.CameraSounds = Make("CameraSounds", sound.gameObject, typeof(AudioSource)).GetComponent<AudioSource>();
-        sound.addingSounds = Make("addingSounds", sound.gameObject, typeof(AudioSource)).GetComponent<AudioSource>();
+        sound.ClickSounds = Source("ClickSounds");
+        sound.CameraSounds = Source("CameraSounds");
+        sound.addingSounds = Source("addingSounds");
     }
     static void MainScene()
     {
