@@ -114,6 +114,7 @@ public class MainControllerHandler : MonoBehaviour
         GameObject.Find("btn_hairs").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate
         {
             IsZoomingIn = true;
+            IsZoomingOut = false;
             HandleSelectedItemEvent(MAKEUP_ITEMS.HAIR);
         });
         //shoes
@@ -126,6 +127,7 @@ public class MainControllerHandler : MonoBehaviour
         GameObject.Find("btn_necklace").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate
         {
             IsZoomingIn = true;
+            IsZoomingOut = false;
             HandleSelectedItemEvent(MAKEUP_ITEMS.NECKLACE);
         });
         //bracelete
@@ -138,6 +140,7 @@ public class MainControllerHandler : MonoBehaviour
         GameObject.Find("btn_crown").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(delegate
         {
             IsZoomingIn = true;
+            IsZoomingOut = false;
             HandleSelectedItemEvent(MAKEUP_ITEMS.CROWN);
         });
         //snapshot

@@ -35,7 +35,7 @@ public class SoundManager : MonoBehaviour
         EventBroadcaster.LevelCompleted_Event += LevelCompleted;
 
     }
-    void OnDestroy()
+    void OnDisable()
     {
         EventBroadcaster.TouchDown_Click_Event -= ButtonPressed;
         EventBroadcaster.GameOver_Event -= GameOver;

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -91,6 +92,18 @@ public class MainSceneTests : GameTest
         PlayerPrefs.SetInt(Constants.PLAYER_PREF_SOUND, 0);
         Host.Start("main_scene");
         Assert.DoesNotContain("play ", Run("click btn_rate", "click btn_play", "click btn_dress"));
+    }
+
+    [Fact]
+    public void SoundManagerLeavesTheEventsWhenDisabledAndDestroyed()
+    {
+        Host.Start("main_scene");
+        GameObject sound = GameObject.Find("SoundController");
+        sound.SetActive(false);
+        sound.SetActive(true);
+        Object.Destroy(sound);
+        FieldInfo click = typeof(EventBroadcaster).GetField("TouchDown_Click_Event", BindingFlags.Static | BindingFlags.NonPublic);
+        Assert.Null(click.GetValue(null));
     }
 
     [Fact]
