@@ -76,7 +76,7 @@ public class MainControllerHandler : MonoBehaviour
             if (Camera.main.orthographicSize > 3)
             {
                 Camera.main.orthographicSize = Camera.main.orthographicSize - zoom_unit;
-                Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y + 0.2f, -11f);
+                Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y + zoom_unit, -11f);
             }
             else
             {
@@ -88,7 +88,7 @@ public class MainControllerHandler : MonoBehaviour
             if (Camera.main.orthographicSize < 6.4)
             {
                 Camera.main.orthographicSize = Camera.main.orthographicSize + zoom_unit;
-                Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y - 0.2f, -11f);
+                Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y - zoom_unit, -11f);
             }
             else
             {
